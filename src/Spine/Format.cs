@@ -1,0 +1,14 @@
+/*
+ * Names pixel formats by channel layout and bits per channel, for example RGB565.
+ */
+namespace Spine {
+	public enum Format {
+		Alpha,
+		Intensity,
+		LuminanceAlpha,
+		RGB565,
+		RGBA4444,
+		RGB888,
+		RGBA8888
+	}
+}
