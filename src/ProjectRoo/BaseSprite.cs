@@ -65,7 +65,7 @@ namespace ProjectRoo
             return animationToRun.ContainsKey(name);
         }
 
-		public void RunAnimation(string name, bool loop, AnimationState.CompleteDelegate complete = null, AnimationState.EventDelegate eventRaised = null)
+		public void RunAnimation(string name, bool loop = false, AnimationState.CompleteDelegate complete = null, AnimationState.EventDelegate eventRaised = null)
 		{
             if (animationToRun.ContainsKey(name))
                 return;

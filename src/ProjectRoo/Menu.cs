@@ -15,8 +15,6 @@ namespace ProjectRoo
     using Microsoft.Xna.Framework.Input;
     using Microsoft.Xna.Framework.Media;
 
-    using GamerServicesDispatcher.Screens;
-
     public class Menu : State
     {
         private SpriteFrame sky;
@@ -190,6 +188,12 @@ namespace ProjectRoo
 
         public override void Update(GameTime gameTime)
         {
+            if (Game.RooKeys.IsKeyDown(Keys.C) || Game.RooPad.Buttons.LeftShoulder == ButtonState.Pressed)
+            {
+                Game.PushState(new Credits(Game));
+                return;
+            }
+
             // Every button must be updated here. Otherwise its animations, and with them the click
             // callbacks that change state, would not advance.
             base.Update(gameTime);

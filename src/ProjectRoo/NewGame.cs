@@ -15,8 +15,6 @@ namespace ProjectRoo
     using Microsoft.Xna.Framework.Graphics;
     using Microsoft.Xna.Framework.Input;
 
-    using GamerServicesDispatcher.Screens;
-
     // Set up screen about story of game before the actual gameplay
     public class NewGame : State
     {

@@ -12,6 +12,29 @@ namespace ProjectRoo
 			return new Color(255 -ColourToInvert.R, 255- ColourToInvert.G, 255 -ColourToInvert.B,128); //rgb values from 0 to 255 
 		}
 		
+		/// <summary>
+		/// The SpriteBatch.Draw overload of MonoGame 3.7: the destination rectangle when given, else
+		/// the position and scale; white when no colour is given.
+		/// </summary>
+		public static void Draw(
+			this SpriteBatch batch,
+			Texture2D texture,
+			Vector2? position = null,
+			Rectangle? destinationRectangle = null,
+			Rectangle? sourceRectangle = null,
+			Vector2? origin = null,
+			float rotation = 0,
+			Vector2? scale = null,
+			Color? color = null,
+			SpriteEffects effects = SpriteEffects.None,
+			float layerDepth = 0)
+		{
+			if (destinationRectangle.HasValue)
+				batch.Draw(texture, destinationRectangle.Value, sourceRectangle, color ?? Color.White, rotation, origin ?? Vector2.Zero, effects, layerDepth);
+			else
+				batch.Draw(texture, position ?? Vector2.Zero, sourceRectangle, color ?? Color.White, rotation, origin ?? Vector2.Zero, scale ?? Vector2.One, effects, layerDepth);
+		}
+
 		public static void DrawStringAt(
 			this SpriteBatch batch, 
 			SpriteFont font, 

@@ -23,6 +23,8 @@ namespace ProjectRoo.Ouya
 			base.OnCreate (bundle);
 			
 			var game = new ProjectRoo.RooGame ();
+			game.Services.AddService<IAchievements> (new Achievements (game));
+			game.Services.AddService<ILeaderboards> (new Leaderboards ());
 			SetContentView(game.Services.GetService<View> ());
 			game.Run();
 		}

@@ -1,0 +1,6 @@
+namespace ProjectRoo
+{
+	public class FrameCounter
+	{
+	}
+}
