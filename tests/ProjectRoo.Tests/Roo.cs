@@ -4,6 +4,7 @@ using System.IO.IsolatedStorage;
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
 using ProjectRoo;
 using ProjectRoo.Ouya;
 using Xunit;
@@ -34,9 +35,17 @@ public sealed class Roo : IDisposable
 
 	public State State => (State)Get(Game, "CurrentState");
 
-	public static object Get(object o, string field) => o.GetType().GetField(field, Any).GetValue(o);
+	public static object Get(object o, string field) => Field(o, field).GetValue(o);
 
-	public static void Set(object o, string field, object value) => o.GetType().GetField(field, Any).SetValue(o, value);
+	public static void Set(object o, string field, object value) => Field(o, field).SetValue(o, value);
+
+	static FieldInfo Field(object o, string name)
+	{
+		var type = o.GetType();
+		while (type.GetField(name, Any) == null)
+			type = type.BaseType;
+		return type.GetField(name, Any);
+	}
 
 	/// <summary>One frame of the game loop, with these keys held.</summary>
 	public void Tick(double seconds = 1 / 60.0, params Keys[] keys)
@@ -52,6 +61,18 @@ public sealed class Roo : IDisposable
 	public void Press(params Keys[] keys)
 	{
 		Tick(1 / 60.0, keys);
+		Frames(30);
+	}
+
+	/// <summary>
+	/// A frame with these pad buttons held: the pad is read where RooGame.Update reads it, and the
+	/// current state is updated as RooGame.Update updates it.
+	/// </summary>
+	public void Pad(params Buttons[] buttons)
+	{
+		Set(Game, "_gamepad", new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, buttons));
+		Time += TimeSpan.FromSeconds(1 / 60.0);
+		State.Update(new GameTime(Time, TimeSpan.FromSeconds(1 / 60.0)));
 		Frames(30);
 	}
 
@@ -72,6 +93,8 @@ public sealed class Roo : IDisposable
 
 	public void Dispose()
 	{
+		// The music plays on a thread of its own: it stops before the sound device goes.
+		MediaPlayer.Stop();
 		Game.Dispose();
 		ClearStore();
 	}
