@@ -16,11 +16,11 @@ namespace ProjectRoo
     public class GameDevice
     {
         private float _Scale = 1f;
+        private float _TextureScale = 1f;
 
         public GameDevice(GraphicsDeviceManager graphics)
         {
-            // The TextureScale setter writes the same field as Scale, so this value is replaced by
-            // the computed scale below.
+            // The texture scale multiplies Scale while UseTextureScale is set.
             TextureScale = 1;
             const int androidWidth = 1920;
             const int androidHeight = 1080;
@@ -88,10 +88,10 @@ namespace ProjectRoo
             get
             {
                 if (UseTextureScale)
-                    return _Scale * TextureScale;
+                    return _Scale * _TextureScale;
                 return _Scale;
             }
-            set { _Scale = value; }
+            set { _TextureScale = value; }
         }
 
         public bool UseTextureScale { get; set; }

@@ -148,7 +148,7 @@ namespace ProjectRoo
 			// own width.
 			Game.SpriteRenderer.Draw(rootitle, new Rectangle(view.Width - offsetX  - (int)(xSize + xSize / 20), (int)(offsetY + (rootitle.SourceRectangle.Width / 20)), (int) xSize, (int) ySize));
 			
-			aspectRatio = sign.Width / sign.Height;
+			aspectRatio = (float) sign.Width / sign.Height;
 			// x is a quarter of the view width here (view.Width / 8 * 8 = view.Width), so the sign
 			// is as wide as the view and starts an eighth of it off the left edge. On a 1920 view:
 			// left -240, top 30, width 1920.
@@ -274,7 +274,8 @@ namespace ProjectRoo
 						// table to empty; any other exception is rethrown.
 						if (!(ex is IOException) && !(ex is ArgumentException))
 							throw;
-						//might have changed file ... delete it
+						//might have changed file ... close and delete it
+						isolatedStorageFileStream.Dispose();
 						savegame.DeleteFile("Highscores.dat");
 						return new List<Score>();
 					}

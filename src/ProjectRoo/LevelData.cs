@@ -184,8 +184,8 @@ namespace ProjectRoo
 			Decals.Add(new Decal("cloud3", Game.Random.Next(0, Game.GraphicsDevice.Viewport.Width), Game.Random.Next(0, (int)(Game.GraphicsDevice.Viewport.Height / 3f)), Game.Random.Next(25, 75) / 100f, GetTexWidth("cloud3")));
 
 			Decals.Add(new Decal("hill", Game.Random.Next(-halfWidth, Game.GraphicsDevice.Viewport.Width + halfWidth), (int)viewportTileY - (int)(202 * Game.GameDevice.Scale), 0.3f, GetTexWidth("hill")));
-			Decals.Add(new Decal("windpump", Game.Random.Next(-halfWidth, Game.GraphicsDevice.Viewport.Width + halfWidth), (int)viewportTileY - (int)(104 * Game.GameDevice.Scale), 0.3f, GetTexWidth("hill")));
-			Decals.Add(new Decal("ranch", Game.Random.Next(-halfWidth, Game.GraphicsDevice.Viewport.Width + halfWidth), (int)viewportTileY - (int)(59 * Game.GameDevice.Scale), 0.3f, GetTexWidth("hill")));
+			Decals.Add(new Decal("windpump", Game.Random.Next(-halfWidth, Game.GraphicsDevice.Viewport.Width + halfWidth), (int)viewportTileY - (int)(104 * Game.GameDevice.Scale), 0.3f, GetTexWidth("windpump")));
+			Decals.Add(new Decal("ranch", Game.Random.Next(-halfWidth, Game.GraphicsDevice.Viewport.Width + halfWidth), (int)viewportTileY - (int)(59 * Game.GameDevice.Scale), 0.3f, GetTexWidth("ranch")));
 		}
 
 		public override void UnloadContent()
@@ -323,7 +323,7 @@ namespace ProjectRoo
 						mostRecentColumn = new Column("righttile", "toprighttile", "", "", newHeight, Game.Random, Game.GameDevice.Scale, columnNumber++);
 					}
 
-					this.currGapSize = Game.Random.Next(minGapSize, maxGapSize);
+					this.currGapSize = Game.Random.Next(minGapSize, maxGapSize + 1);
 
 				}
 				else
@@ -582,6 +582,10 @@ namespace ProjectRoo
 			int j = 0;
 			int topspace = 0;
 			int ypos = Game.GraphicsDevice.Viewport.Height - (TileWidth * 4 + Game.GameDevice.ScreenOffsetY + Game.GameDevice.HeightDifference / 2);
+			if ((Math.Abs(Game.GameDevice.HeightDifference) < (8 * Game.GameDevice.Scale)))
+			{
+				ypos = Game.GraphicsDevice.Viewport.Height - (TileWidth * 4);
+			}
 			int xpos = Xpos;
 			int newypos = 0;
 			int w = Game.GraphicsDevice.Viewport.Width;

@@ -1,8 +1,8 @@
 /*
  * Runs the story screen shown before play. LoadContent plays a voice clip, loads the scene frames
  * and controller icons, and registers two buttons. Play, on Space or gamepad A, switches to
- * GamePlay once its click animation ends, and startingGame lets only one switch be queued. Back,
- * on Escape or gamepad B, switches to a new Menu. Draw builds the Menu-style backdrop, sizes two
+ * GamePlay once its click animation ends; Back, on Escape or gamepad B, switches to a new Menu.
+ * startingGame lets one switch of the two be queued. Draw builds the Menu-style backdrop, sizes two
  * character images from the viewport width, pins the buttons to the bottom corners, and draws the
  * buttons after the sprite batch ends.
  */
@@ -107,6 +107,9 @@ namespace ProjectRoo
             menuButton.RunAnimation("button");     // Default animation to play
             RegisterButton("Menu Button", menuButton, b =>
             {
+                if (startingGame)
+                    return;
+                startingGame = true;
                 // A new Menu is built here rather than returning to an earlier one. When its
                 // LoadContent runs, it starts the title music again.
                 b.RunAnimation("click", false, (s, i, e) =>

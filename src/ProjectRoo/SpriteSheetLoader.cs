@@ -7,6 +7,7 @@
 #region
 
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Android.Content;
@@ -80,7 +81,7 @@ namespace ProjectRoo
 
                 var offset = new Vector2(int.Parse(values[6]), int.Parse(values[7]));
 
-                var origin = new Vector2(float.Parse(values[8]), float.Parse(values[9]));
+                var origin = new Vector2(float.Parse(values[8], CultureInfo.InvariantCulture), float.Parse(values[9], CultureInfo.InvariantCulture));
                 var sprite = new SpriteFrame(spriteSheet, rect, offset, origin, rotated);
                 // Removing "@2x" lets a high-resolution entry such as "hero@2x" be fetched as
                 // "hero".

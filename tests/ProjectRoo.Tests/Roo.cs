@@ -27,6 +27,8 @@ public sealed class Roo : IDisposable
 		typeof(AndroidGameActivity).GetField("Current", Any).SetValue(null, activity);
 		RooGame.Settings = null;
 		Game = new RooGame();
+		// One level layout for every run, so that a run is repeatable.
+		Set(Game, "_Random", new Random(1));
 		Game.Services.AddService<IAchievements>(new Achievements(Game));
 		Game.Services.AddService<ILeaderboards>(new Leaderboards());
 		activity.SetContentView(null);

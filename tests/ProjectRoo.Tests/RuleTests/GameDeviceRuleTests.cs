@@ -10,5 +10,8 @@ public class GameDeviceRuleTests
 		Assert.Equal(1f, device.Scale);
 		Assert.Equal((38, 20), (device.ScreenOffsetX, device.ScreenOffsetY));
 		Assert.Equal(0, device.HeightDifference);
+		// Set, as play sets it, UseTextureScale keeps the default texture scale at Scale.
+		device.UseTextureScale = true;
+		Assert.Equal(1f, device.TextureScale);
 	}
 }

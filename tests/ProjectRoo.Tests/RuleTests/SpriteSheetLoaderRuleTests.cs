@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using Xunit;
 
@@ -41,6 +42,17 @@ public class SpriteSheetLoaderRuleTests
 			Assert.False(hero.IsRotated);
 			Assert.True(sheet.Sprite("tile").IsRotated);
 			Assert.Throws<KeyNotFoundException>(() => sheet.Sprite("hero@2x"));
+			// A locale that writes decimals with a comma reads the file's pivots the same.
+			var culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				Assert.Equal(new Microsoft.Xna.Framework.Vector2(15, 20), roo.Game.Loader.Load("ruletest_a").Sprite("hero").Origin);
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 		}, ("ruletest_a", "# name;rotated;x;y\r\n\r\n\nhero@2x;0;1;2;30;40;5;6;0.5;0.5\r\ntile;1;0;0;8;8;8;8;0;0\n#\n"));
 	}
 
