@@ -63,10 +63,10 @@ namespace ProjectRoo
 
 			// The leaderboard service is optional; when it isn't registered the run is only kept
 			// in the local high-score file.
-			ILeaderboards blah = Game.Services.GetService<ILeaderboards>();
-			if (blah != null)
+			ILeaderboards leaderboards = Game.Services.GetService<ILeaderboards>();
+			if (leaderboards != null)
 			{
-				blah.SubmitScore("TopScore", this.distance);
+				leaderboards.SubmitScore("TopScore", this.distance);
 			}
 
 			// Saved on every game over, whatever the distance; SaveScore keeps only the best five.
