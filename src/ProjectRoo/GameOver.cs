@@ -114,9 +114,7 @@ namespace ProjectRoo
 				}
 			}, null, (b) =>
 			{
-				GamePadState gp = Game.RooPad;
-				GamePadButtons buttons = gp.Buttons;
-				return buttons.Back == ButtonState.Pressed
+				return Game.RooPad.Buttons.Back == ButtonState.Pressed
 				       || Game.RooKeys.IsKeyDown(Keys.Space)
 				       || Game.RooPad.Buttons.A == ButtonState.Pressed;
 			}, true);
