@@ -148,10 +148,10 @@ namespace ProjectRoo
 
 			TileWidth = (int)(128 * Game.GameDevice.Scale);
 
-			hillRect = new Rectangle((int)(0), (int)(0), (int)(1024 * Game.GameDevice.Scale), (int)(202 * Game.GameDevice.Scale));
-			cloudRect = new Rectangle((int)(0), (int)(0), (int)(256 * Game.GameDevice.Scale), (int)(120 * Game.GameDevice.Scale));
-			ranchRect = new Rectangle((int)(0), (int)(0), (int)(199 * Game.GameDevice.Scale), (int)(59 * Game.GameDevice.Scale));
-			windpumpRect = new Rectangle((int)(0), (int)(0), (int)(55 * Game.GameDevice.Scale), (int)(104 * Game.GameDevice.Scale));
+			hillRect = new Rectangle(0, 0, (int)(1024 * Game.GameDevice.Scale), (int)(202 * Game.GameDevice.Scale));
+			cloudRect = new Rectangle(0, 0, (int)(256 * Game.GameDevice.Scale), (int)(120 * Game.GameDevice.Scale));
+			ranchRect = new Rectangle(0, 0, (int)(199 * Game.GameDevice.Scale), (int)(59 * Game.GameDevice.Scale));
+			windpumpRect = new Rectangle(0, 0, (int)(55 * Game.GameDevice.Scale), (int)(104 * Game.GameDevice.Scale));
 
 			hazardplaced = false;
 
@@ -164,7 +164,7 @@ namespace ProjectRoo
 
 			mostRecentColumn = new Column("righttile", "toprighttile", "", "", 0, Game.Random, Game.GameDevice.Scale, columnNumber++);
 
-			topScoreDistance = (int)Highscores.GetTopScore();
+			topScoreDistance = Highscores.GetTopScore();
 
 			LevelQueue.Enqueue(mostRecentColumn);
 
@@ -295,12 +295,12 @@ namespace ProjectRoo
 						mostRecentColumn.FloorTile = "toplefttile";
 						mostRecentColumn.ObstacleTile = "";
 						mostRecentColumn.TopTile = "";
-						mostRecentColumn.Height = (int)(Game.Random.Next(0, maxIslandHeightChange / 16) * 16);
+						mostRecentColumn.Height = Game.Random.Next(0, maxIslandHeightChange / 16) * 16;
 						mostRecentColumn.Reset();
 					}
 					else
 					{
-						mostRecentColumn = new Column("lefttile", "toplefttile", "", "", (int)(Game.Random.Next(0, maxIslandHeightChange / 16) * 16), Game.Random, Game.GameDevice.Scale, columnNumber++);
+						mostRecentColumn = new Column("lefttile", "toplefttile", "", "", Game.Random.Next(0, maxIslandHeightChange / 16) * 16, Game.Random, Game.GameDevice.Scale, columnNumber++);
 					}
 					IslandWritten++;
 
@@ -570,8 +570,8 @@ namespace ProjectRoo
 
 				if (d.DecalName.StartsWith("baloon"))
 				{
-					pos.Width = (int)TexCache[d.DecalName].SourceRectangle.Width;
-					pos.Height = (int)TexCache[d.DecalName].SourceRectangle.Height;
+					pos.Width = TexCache[d.DecalName].SourceRectangle.Width;
+					pos.Height = TexCache[d.DecalName].SourceRectangle.Height;
 
 				}
 
