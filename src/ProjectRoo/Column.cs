@@ -71,25 +71,25 @@ namespace ProjectRoo
 			}
 		
 			if (this._rnd.Next (0, 10) == 1) {
-				this.decal1 = new Decal (Column.stones [this._rnd.Next (0, 12)], this._rnd.Next (0, (int)(48 * this._scale)), this._rnd.Next (0, (int)(256* this._scale)) - (8 * this._scale), 0,0);
+				this.decal1 = new Decal (Column.stones [this._rnd.Next (0, Column.stones.Length)], this._rnd.Next (0, (int)(48 * this._scale)), this._rnd.Next (0, (int)(256* this._scale)) - (8 * this._scale), 0,0);
 			} else {
 				this.decal1 =null;
 			}
 
 			if (this._rnd.Next (0, 10) == 1) {
-				this.decal2 = new Decal ( Column.stones [this._rnd.Next (0, 12)],  this._rnd.Next (0, (int)(48 * this._scale)), this._rnd.Next (0, (int)(256* this._scale)) - (8 * this._scale), 0,0);
+				this.decal2 = new Decal ( Column.stones [this._rnd.Next (0, Column.stones.Length)],  this._rnd.Next (0, (int)(48 * this._scale)), this._rnd.Next (0, (int)(256* this._scale)) - (8 * this._scale), 0,0);
 			} else {
 				this.decal2 = null;
 			}
 
 			if (this._rnd.Next (0, 10) == 1) {
-				this.decal3 = new Decal ( Column.stones [this._rnd.Next (0, 12)],  this._rnd.Next (0, (int)(48 * this._scale)), this._rnd.Next (0, (int)(256* this._scale)) - (8 * this._scale), 0, 0);
+				this.decal3 = new Decal ( Column.stones [this._rnd.Next (0, Column.stones.Length)],  this._rnd.Next (0, (int)(48 * this._scale)), this._rnd.Next (0, (int)(256* this._scale)) - (8 * this._scale), 0, 0);
 			} else {
 				this.decal3 = null;
 			}
 
 			if (this._rnd.Next (0, 10) == 1) {
-				this.decal4 = new Decal (Column.stones [this._rnd.Next (0, 12)], this._rnd.Next (0, (int)(48 * this._scale)), this._rnd.Next (0, (int)(256 * this._scale)) - (8), 0,0);
+				this.decal4 = new Decal (Column.stones [this._rnd.Next (0, Column.stones.Length)], this._rnd.Next (0, (int)(48 * this._scale)), this._rnd.Next (0, (int)(256 * this._scale)) - (8), 0,0);
 			} else {
 				this.decal4 =null;
 			}
